@@ -3,7 +3,6 @@ using System.Reflection;
 using System.Windows;
 using Lleap.Common.Configs;
 using Lleap.Common.Configs.SharedConfigurations;
-using Lleap.EventHub.Handler.Services;
 using Lleap.EventHub.Handler.Services.LleapEventHubHandler;
 
 namespace LanguageSelector
