@@ -10,7 +10,7 @@ namespace Lleap.EventHub.Handler.Services.LleapEventHubHandler
 {
 	public class LleapEventHubHandlerService
 	{
-		private static readonly string LogPath = Path.Combine(Path.GetTempPath(), "LleapEventHub.log");
+		private static readonly string logPath = Path.Combine(Path.GetTempPath(), "LleapEventHub.log");
 
 		private static LleapEventHubHandlerService instance;
 		private static readonly object logLock = new object();
@@ -59,7 +59,7 @@ namespace Lleap.EventHub.Handler.Services.LleapEventHubHandler
 			var line = string.Join("\t", DateTime.Now.ToString("o"), applicationName, eventName, message, exception?.ToString().Replace(Environment.NewLine, " | "));
 			lock (logLock)
 			{
-				File.AppendAllText(LogPath, line + Environment.NewLine);
+				File.AppendAllText(logPath, line + Environment.NewLine);
 			}
 			return Task.CompletedTask;
 		}
