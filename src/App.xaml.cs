@@ -28,10 +28,11 @@ namespace LanguageSelector
 			}
 			catch (Exception ex)
 			{
-				// Startup failures are logged and then swallowed, so no main window is shown.
+				// Startup failures are logged, then the program exits with an error code, since no main window is shown.
 				LleapEventHubHandlerService.Instance()
 						   .SendGenericLogEventAsync(Zalrevel.Events.Models.Enums.LogLevel.ERROR, ex.Message, exception: ex)
 						   .Wait(timeouts.WebRequestTimeoutMs);
+				Current.Shutdown(1);
 			}
 		}
 
