@@ -16,7 +16,7 @@ namespace LanguageSelector
 	/// </summary>
 	public class LanguageSelectorViewModel
 	{
-		protected const string EnglishWIthUSDrugs = "English (US drugs)";
+		protected const string EnglishWithUSDrugs = "English (US drugs)";
 
 		private InstallationManager Installation = InstallationManager.Instance;
 		public ObservableCollection<LanguageItem> AllSupportedLanguages { get; set; }
@@ -67,19 +67,19 @@ namespace LanguageSelector
 						{
 							if (languageSelectionEntry.DefaultLanguage.Culture.Name == "en-US")
 							{
-								languageSelectionEntry.DefaultLanguage.DisplayName = EnglishWIthUSDrugs;
+								languageSelectionEntry.DefaultLanguage.DisplayName = EnglishWithUSDrugs;
 							}
 
 							if (languageSelectionEntry.SelectedLanguage.Culture.Name == "en-US")
 							{
-								languageSelectionEntry.SelectedLanguage.DisplayName = EnglishWIthUSDrugs;
+								languageSelectionEntry.SelectedLanguage.DisplayName = EnglishWithUSDrugs;
 							}
 
 							foreach (var aLanguage in languageSelectionEntry.SupportedLanguages)
 							{
 								if (aLanguage.Culture.Name == "en-US")
 								{
-									aLanguage.DisplayName = EnglishWIthUSDrugs;
+									aLanguage.DisplayName = EnglishWithUSDrugs;
 								}
 							}
 						}
