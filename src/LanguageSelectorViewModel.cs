@@ -18,7 +18,7 @@ namespace LanguageSelector
 	{
 		protected const string EnglishWithUSDrugs = "English (US drugs)";
 
-		private InstallationManager Installation = InstallationManager.Instance;
+		private InstallationManager installationManager = InstallationManager.Instance;
 		public ObservableCollection<LanguageItem> AllSupportedLanguages { get; set; }
 		public LanguageItem AllSelectedLanguage { get; set; }
 		public ObservableCollection<LanguageSelectionEntry> Entries { get; set; }
@@ -30,17 +30,17 @@ namespace LanguageSelector
 			// Keeps the first SelectAllChanged call, raised when the initial selection binds, from
 			// overwriting entries that already have a language.
 			dontSetAdvancedSettingsNow = true;
-			Installation.Initialize();
+			installationManager.Initialize();
 
 			Entries = new ObservableCollection<LanguageSelectionEntry>();
 			OriginalEntries = new ObservableCollection<LanguageSelectionEntry>();
-			var AllSupportedExceptInstructorInstructorApp = new List<LanguageItem>();
-			var AllSupportedLanguagesInstructorInstructorApp = new List<LanguageItem>();
+			var allEntriesSupportedLanguages = new List<LanguageItem>();
+			var allSupportedLanguagesInstructorApp = new List<LanguageItem>();
 			LanguageItem instructorAppSelectedLanguage = null;
 
 			foreach (var inst in Enum.GetNames(typeof(InstallationManager.InstallationEnum)))
 			{
-				InstallationProductInfo installation = Installation.GetInstallation(inst);
+				InstallationProductInfo installation = installationManager.GetInstallation(inst);
 
 				foreach (var reg in installation.GetProductRegistrySubKeys("Languages"))
 				{
@@ -108,7 +108,7 @@ namespace LanguageSelector
 						{
 							foreach (var aLanguage in languageSelectionEntry.SupportedLanguages)
 							{
-								AllSupportedLanguagesInstructorInstructorApp.Add(aLanguage);
+								allSupportedLanguagesInstructorApp.Add(aLanguage);
 							}
 							instructorAppSelectedLanguage = languageSelectionEntry.SelectedLanguage;
 						}
@@ -121,7 +121,7 @@ namespace LanguageSelector
 							instructorAppSelectedLanguage = languageSelectionEntry.SelectedLanguage;
 							foreach (var aLanguage in languageSelectionEntry.SupportedLanguages)
 							{
-								AllSupportedLanguagesInstructorInstructorApp.Add(aLanguage);
+								allSupportedLanguagesInstructorApp.Add(aLanguage);
 							}
 						}
 
@@ -130,7 +130,7 @@ namespace LanguageSelector
 							instructorAppSelectedLanguage = languageSelectionEntry.SelectedLanguage;
 							foreach (var aLanguage in languageSelectionEntry.SupportedLanguages)
 							{
-								AllSupportedLanguagesInstructorInstructorApp.Add(aLanguage);
+								allSupportedLanguagesInstructorApp.Add(aLanguage);
 							}
 						}
 
@@ -138,9 +138,9 @@ namespace LanguageSelector
 
 						foreach (var aLanguage in Entries.Last().SupportedLanguages)
 						{
-							if (!AllSupportedExceptInstructorInstructorApp.Contains(aLanguage))
+							if (!allEntriesSupportedLanguages.Contains(aLanguage))
 							{
-								AllSupportedExceptInstructorInstructorApp.Add(aLanguage);
+								allEntriesSupportedLanguages.Add(aLanguage);
 							}
 						}
 					}
@@ -151,12 +151,12 @@ namespace LanguageSelector
 			AllSupportedLanguages.Clear();
 
 			// Duplicates are removed by culture name, so the first item with a given culture wins.
-			foreach (var language in AllSupportedLanguagesInstructorInstructorApp)
+			foreach (var language in allSupportedLanguagesInstructorApp)
 			{
 				bool dup = false;
-				foreach (var inst in AllSupportedLanguages)
+				foreach (var supportedLanguage in AllSupportedLanguages)
 				{
-					if ((inst.Culture.Name == language.Culture.Name))
+					if (supportedLanguage.Culture.Name == language.Culture.Name)
 					{
 						dup = true;
 						break;
@@ -227,26 +227,26 @@ namespace LanguageSelector
 
 		public void OKAction()
 		{
-			foreach (var aliveEntry in Entries)
+			foreach (var entry in Entries)
 			{
-				foreach (var deadEntry in OriginalEntries)
+				foreach (var originalEntry in OriginalEntries)
 				{
-					if (deadEntry.ApplicationId == aliveEntry.ApplicationId)
+					if (originalEntry.ApplicationId == entry.ApplicationId)
 					{
 						// Compares by reference; the original copy holds separate items, so a row
 						// whose selection was never set from its own items counts as changed.
-						if (deadEntry.SelectedLanguage != aliveEntry.SelectedLanguage)
+						if (originalEntry.SelectedLanguage != entry.SelectedLanguage)
 						{
 							// Writes the Selected value under every installation that has this
 							// application id, not only the one read first.
 							foreach (var inst in Enum.GetNames(typeof(InstallationManager.InstallationEnum)))
 							{
-								InstallationProductInfo installation = Installation.GetInstallation(inst);
+								InstallationProductInfo installation = installationManager.GetInstallation(inst);
 								foreach (var reg in installation.GetProductRegistrySubKeys("Languages"))
 								{
-									if (reg == aliveEntry.ApplicationId)
+									if (reg == entry.ApplicationId)
 									{
-										installation.SetProductRegistryEntry("Languages\\" + reg, "Selected", aliveEntry.SelectedLanguage.Culture.Name, true);
+										installation.SetProductRegistryEntry("Languages\\" + reg, "Selected", entry.SelectedLanguage.Culture.Name, true);
 									}
 								}
 							}
