@@ -95,14 +95,9 @@ namespace LanguageSelector
 						}
 						Entries.Add(languageSelectionEntry);
 
-						string reg1 = reg;
-						string supported1 = supported;
-						string def1 = def;
-						string selected1 = selected;
-
 						// A fresh entry from the same raw values, so the display name changes
 						// above and later user edits do not reach the OriginalEntries copy.
-						languageSelectionEntry = new LanguageSelectionEntry(reg1, supported1, def1, selected1);
+						languageSelectionEntry = new LanguageSelectionEntry(reg, supported, def, selected);
 
 						if (languageSelectionEntry.ApplicationId == "Instructor Application")
 						{
